@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class destinationCheck : MonoBehaviour {
+	public static string levelName;
+	public static int totalSeconds;
+}

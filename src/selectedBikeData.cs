@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class selectedBikeData : MonoBehaviour {
+	public static bool cameFromLevelCompeter;
+}
