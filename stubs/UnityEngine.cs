@@ -16,13 +16,14 @@ namespace UnityEngine {
 		public float x, y, z;
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public static implicit operator Vector2 (Vector3 v) { return new Vector2 (v.x, v.y); }
+		public override string ToString () { return string.Format ("({0:0.##}, {1:0.##}, {2:0.##})", x, y, z); }
 	}
 
 	public struct Rect {
 		public float x, y, width, height;
 		public Rect (float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 		public bool Contains (Vector2 point) { return point.x >= x && point.x < x + width && point.y >= y && point.y < y + height; }
-		public override string ToString () { return "(" + x + ", " + y + ", " + width + ", " + height + ")"; }
+		public override string ToString () { return string.Format ("({0:0.##}, {1:0.##}, {2:0.##}, {3:0.##})", x, y, width, height); }
 	}
 
 	public struct Color {
