@@ -48,6 +48,8 @@ public class LevelComplete : MonoBehaviour {
 		tscoreposs = 0.9f;
 		lvlcompletetextures = lvlcomplete.transform.GetComponentsInChildren<GUITexture> ();
 		allscreens = transform.GetComponentsInChildren<GUITexture> ();
+		google = GameObject.Find ("google").guiTexture;
+		BribeviaAdsManager.authenticationSucceededEvent += authenticationSucceededEvent;
 		lvlcompletein ();
 		resolutionIndependent ();
 		camer.savePoint1 = false;
@@ -59,9 +61,7 @@ public class LevelComplete : MonoBehaviour {
  		// int.Parse throws and nothing below runs: no unlocks, no achievements, no score submit.
  		increment = int.Parse (destinationCheck.levelName.Substring(10));
 		increment++;
-		// Appends to a static field that outlives the scene, so each completion adds another
-		// number to whatever text it already holds.
-		nextLevel+=increment.ToString();
+		nextLevel=increment.ToString();
 		levelcomplete=true;
 		unlocklevel=camer.currentlevel;
 		print(increment + "increment" + nextLevel + "unlocklevel" + unlocklevel);
@@ -238,8 +238,7 @@ public class LevelComplete : MonoBehaviour {
 		CancelInvoke("scoreposs");
 	}
 	void MovementControl(Vector2 position) {
-		// Checks are independent ifs, so a tap on overlapping rects fires each matching action;
-		// the more-games check appears twice and can open it twice.
+		// Checks are independent ifs, so a tap on overlapping rects fires each matching action.
 		if (GameObject.Find ("Lvlcompletemgbtn").guiTexture.GetScreenRect ().Contains (position)) {		
 			BribeviaAdsManager.Instance.ShowMoreGames();
 		}
@@ -267,9 +266,6 @@ public class LevelComplete : MonoBehaviour {
 			BribeviaAdsManager.Instance.FBShare();
 
 
-		}
-		if (GameObject.Find ("Lvlcompletemgbtn").guiTexture.GetScreenRect ().Contains (position)) {
-			BribeviaAdsManager.Instance.ShowMoreGames();
 		}
 		if (GameObject.Find ("Lvlcompleteachiv").guiTexture.GetScreenRect ().Contains (position)) {
 			BribeviaAdsManager.Instance.ShowAchievements();
