@@ -166,7 +166,6 @@ namespace UnityEngine {
 
 		public static int GetInt (string key) { object value; return all.TryGetValue (key, out value) && value is int ? (int)value : 0; }
 		public static void SetInt (string key, int value) { all[key] = value; }
-		public static string GetString (string key) { object value; return all.TryGetValue (key, out value) ? value as string ?? "" : ""; }
 		public static void SetString (string key, string value) { all[key] = value; }
 		public static void DeleteAll () { all.Clear (); }
 	}
