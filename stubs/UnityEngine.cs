@@ -62,10 +62,8 @@ namespace UnityEngine {
 		public GameObject (string name, GameObject parent = null) {
 			this.name = name;
 			transform = AddComponent<Transform> ();
-			if (parent != null) {
-				transform.parent = parent.transform;
+			if (parent != null)
 				parent.transform.children.Add (transform);
-			}
 			Engine.scene.Add (this);
 		}
 
@@ -93,7 +91,6 @@ namespace UnityEngine {
 	public class Transform : Component {
 		public Vector3 position;
 		public Vector3 localScale = new Vector3 (1, 1, 1);
-		public Transform parent;
 		internal readonly List<Transform> children = new List<Transform> ();
 
 		public T[] GetComponentsInChildren<T> () where T : Component {
