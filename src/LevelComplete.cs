@@ -92,10 +92,9 @@ public class LevelComplete : MonoBehaviour {
 
 
 		print("Unityy Total Unlocked levels" + PlayerPrefs.GetInt(GameEnums.TotalUnlockedLevs) + "unlocklevel" + unlocklevel);
-		// Delayed one second, so the submitted total is read before showRating adds this level's
-		// score; that addition happens through the one-second scoreposs invoke, and which runs
-		// first is not fixed here.
-		Invoke ("submitScore" , 1f);
+		// Delayed past the one-second scoreposs invoke, so the submitted total holds this level's
+		// score that showRating adds.
+		Invoke ("submitScore" , 1.5f);
 		// Achievements key off camer.currentlevel, not the parsed next-level number, so level 2
 		// grants the first one and level 10 the fifth.
 		if (unlocklevel == 2) {
