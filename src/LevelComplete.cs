@@ -281,6 +281,10 @@ public class LevelComplete : MonoBehaviour {
 		GSConfig.isSignG = true;
 	}
 
+	void OnDestroy () {
+		BribeviaAdsManager.authenticationSucceededEvent -= authenticationSucceededEvent;
+	}
+
 	void OnGUI(){
 
 		size=Screen.width/35;

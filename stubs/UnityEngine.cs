@@ -203,6 +203,8 @@ namespace UnityEngine {
 		public static void Load (string name) {
 			if (leave != null)
 				leave ();
+			foreach (MonoBehaviour b in Behaviours ())
+				b.Call ("OnDestroy");
 			scene.Clear ();
 			invokes.Clear ();
 			GUI.drawn.Clear ();

@@ -203,8 +203,11 @@ public class Jobs {
 	public void SigningInSwapsTheGoogleTexture () {
 		GSConfig.isSignG = false;
 		Complete ("StuntLevel2", 45, 2);
+		GUITexture left = GameObject.Find ("google").guiTexture;
+		Complete ("StuntLevel2", 45, 2);
 		BribeviaAdsManager.SignedIn ("P1");
 		Assert.Equal ("GsignedIn", GameObject.Find ("google").guiTexture.texture.name);
+		Assert.Equal ("google", left.texture.name);
 		Assert.True (GSConfig.isSignG);
 	}
 
