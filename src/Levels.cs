@@ -3,7 +3,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using UnityEngine;
 using stunts;
-using KGFUtils.Settings;
 
 public class Levels : MonoBehaviour {
 	public bool unlock;

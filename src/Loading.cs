@@ -1,7 +1,6 @@
 using System.Xml.Serialization;
 using UnityEngine;
 using stunts;
-using KGFUtils.Settings;
 
 public class Loading : MonoBehaviour {
 	public static string levelName = string.Empty;
