@@ -125,7 +125,7 @@ public class LevelComplete : MonoBehaviour {
 
 	void submitScore(){
 		Debug.Log("submit Score");
-		BribeviaAdsManager.Instance.SubmitScore(GSConfig.LB_1,(long)PlayerPrefs.GetInt(GameEnums.Score));
+		BribeviaAdsManager.Instance.SubmitScore(GSConfig.LB_1,PlayerPrefs.GetInt(GameEnums.Score));
 	}
  
 	void runActions (){
