@@ -307,18 +307,18 @@ public class LevelComplete : MonoBehaviour {
 	}
 
 	void resolutionIndependent(){
-		foreach (GUITexture tackTex in allscreens) {
+		foreach (GUITexture screenTex in allscreens) {
 
-			if(tackTex.gameObject.tag!="bg"){
+			if(screenTex.gameObject.tag!="bg"){
 				// Scales each non-background texture against a 1280 by 480 reference. Example:
 				// inset 128 by 64 gives xval 2, xdashval 48, ydashval 10, zval 20, so on an
 				// 800-wide screen it becomes 80 by 40 centred.
-				buttoncalculations (tackTex.pixelInset.width, tackTex.pixelInset.height, 1280, 480);
-				tackTex.pixelInset = new Rect (-(Screen.width / ydashval) / 2, -(Screen.width / zval) / 2, Screen.width / ydashval, Screen.width / zval);
+				buttoncalculations (screenTex.pixelInset.width, screenTex.pixelInset.height, 1280, 480);
+				screenTex.pixelInset = new Rect (-(Screen.width / ydashval) / 2, -(Screen.width / zval) / 2, Screen.width / ydashval, Screen.width / zval);
 			}
 			else {
 				// Textures tagged "bg" fill the whole screen instead.
-				tackTex.pixelInset = new Rect (-(Screen.width) / 2, -Screen.height / 2, Screen.width, Screen.height);
+				screenTex.pixelInset = new Rect (-(Screen.width) / 2, -Screen.height / 2, Screen.width, Screen.height);
 			}
 
 		}
