@@ -25,7 +25,7 @@ public class LevelComplete : MonoBehaviour {
 	public static bool fromLevelComplete;
 	public static string nextLevel;
 	public Color selectedOverColor;
-	int increment;
+	int nextLevelNumber;
 	public Font myFont;
 	float size;
 
@@ -58,16 +58,16 @@ public class LevelComplete : MonoBehaviour {
 
  		// Everything from the eleventh character of the level name must be a whole number, or
  		// int.Parse throws and nothing below runs: no unlocks, no achievements, no score submit.
- 		increment = int.Parse (destinationCheck.levelName.Substring(10));
-		increment++;
-		nextLevel=increment.ToString();
+ 		nextLevelNumber = int.Parse (destinationCheck.levelName.Substring(10));
+		nextLevelNumber++;
+		nextLevel=nextLevelNumber.ToString();
 		levelcomplete=true;
 		unlocklevel=camer.currentlevel;
-		print(increment + "increment" + nextLevel + "unlocklevel" + unlocklevel);
+		print(nextLevelNumber + "increment" + nextLevel + "unlocklevel" + unlocklevel);
 		// The unlock count is only raised, never lowered, so replaying an earlier level cannot
 		// take back later unlocks.
-		if (increment > PlayerPrefs.GetInt (GameEnums.TotalUnlockedLevs))
-			PlayerPrefs.SetInt (GameEnums.TotalUnlockedLevs, increment);
+		if (nextLevelNumber > PlayerPrefs.GetInt (GameEnums.TotalUnlockedLevs))
+			PlayerPrefs.SetInt (GameEnums.TotalUnlockedLevs, nextLevelNumber);
 
 		// Bikes unlock only when the count equals these exact values; a count that jumps past one
 		// never sets that bike's flag.
