@@ -226,8 +226,8 @@ public class LevelComplete : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Moving the score labels from 0.8 and 0.9 to 1.8 and 1.9 shifts them down to their final
-	/// place, since OnGUI divides the screen height by these values.
+	/// Moving the score labels from 0.8 and 0.9 to 1.8 and 1.9 brings them up from below the
+	/// screen to their final place, since OnGUI divides the screen height by these values.
 	/// </summary>
 	void scoreposs(){
 		lvlscoreposs = 1.8f;
@@ -290,8 +290,8 @@ public class LevelComplete : MonoBehaviour {
 		GUIStyle myStyle = new GUIStyle ();
 		myStyle.font = myFont;
 		myStyle.normal.textColor = Color.white;
-		// size is a float; int.Parse on its text only works when the width divides evenly by 35,
-		// for example 1120 gives "32", while 1280 gives "36.57143" and throws.
+		// Screen.width/35 is whole-number division, so size always holds a whole number and its
+		// text parses: 1280 gives "36".
 		myStyle.fontSize=int.Parse(size.ToString());
 
 		// Only one flag is set per visit, so a single star image is drawn.
